@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Selecting a ball skin rebuilds the player with that skin's prefab.
+/// </summary>
+public class BallSkinItem : GameSkinItemBase
+{
+    private void OnSkinItemSelected(SkinItem item)
+    {
+        MainGameController.Instance.PreparePlayer(SkinPrefab);
+    }
+
+    private void OnSkinItemUnselected(SkinItem item)
+    {
+    }
+}

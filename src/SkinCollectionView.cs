@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Collection view specialised for skin items.
+/// </summary>
+public class SkinCollectionView : CollectionView<SkinItem>
+{
+}
