@@ -7,7 +7,7 @@ public class BallSkinItem : GameSkinItemBase
 {
     private void OnSkinItemSelected(SkinItem item)
     {
-        MainGameController.Instance.PreparePlayer(SkinPrefab);
+        CurvyMainGameController.Instance.PreparePlayer(SkinPrefab);
     }
 
     private void OnSkinItemUnselected(SkinItem item)

@@ -4,7 +4,7 @@ using UnityEngine;
 /// One of two balls in switch mode; isMainPlayer picks its material, gate colour and side of the
 /// road.
 /// </summary>
-public class BinaryPlayer : MonoBehaviour
+public class BinaryPlayer : PlayerBase
 {
     public Material mainPlayerMat;
     public Material subPlayerMat;

@@ -51,7 +51,7 @@ public class BlockColorDoor : MonoBehaviour
             var otherPlayer = other.gameObject.GetComponent<BinaryPlayer>();
             if (otherPlayer.isMainPlayer == isMainPlayerColor)
             {
-                MainGameController.Instance.gameHUD.AddScore(1);
+                CurvyMainGameController.Instance.gameHUD.AddScore(1);
 
                 var col = originColor;
 				col.a = 0;

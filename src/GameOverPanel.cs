@@ -63,7 +63,7 @@ public class GameOverPanel : MonoBehaviour
         rateRewardMark.SetActive (!RateShareHelper.Rated && enabledReward);
         shareRewardMark.SetActive (IsNewRecordRewardAvailable);
 
-        var mainGameController = MainGameController.Instance;
+        var mainGameController = CurvyMainGameController.Instance;
         mainGameController.gameHUD.gameObject.SetActive(false);
 
         scoreText.text = mainGameController.gameHUD.Score.ToString ();

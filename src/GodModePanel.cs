@@ -8,10 +8,10 @@ public class GodModePanel : MonoBehaviour {
 
 	public void UnlockAllSkins()
 	{
-		foreach (var skinItem in MainGameController.Instance.skinPanel.ballsContent.GetComponentsInChildren<GameSkinItemBase>()) {
+		foreach (var skinItem in CurvyMainGameController.Instance.skinPanel.ballsContent.GetComponentsInChildren<GameSkinItemBase>()) {
 			skinItem.SkinLockState = GameSkinItemBase.LockState.Unlocked;
 		}
-		foreach (var skinItem in MainGameController.Instance.skinPanel.stagesContent.GetComponentsInChildren<GameSkinItemBase>()) {
+		foreach (var skinItem in CurvyMainGameController.Instance.skinPanel.stagesContent.GetComponentsInChildren<GameSkinItemBase>()) {
 			skinItem.SkinLockState = GameSkinItemBase.LockState.Unlocked;
 		}
 	}

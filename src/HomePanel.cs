@@ -90,7 +90,7 @@ public class HomePanel : MonoBehaviour
         topButtons.SetActive(!autoStart);
         bottomButtons.SetActive(!autoStart);
 
-        var mainGame = MainGameController.Instance;
+        var mainGame = CurvyMainGameController.Instance;
         mainGame.gameHUD.gameObject.SetActive(false);
         mainGame.PrepareGameSprites();
 
@@ -122,8 +122,8 @@ public class HomePanel : MonoBehaviour
     /// </summary>
     private void UpdateSkinBadge()
     {
-        var newSkins = MainGameController.Instance.skinPanel.BallSkins.GetValueTaskFinishedSkins();
-        var newStageSkins = MainGameController.Instance.skinPanel.StageSkins.GetValueTaskFinishedSkins();
+        var newSkins = CurvyMainGameController.Instance.skinPanel.BallSkins.GetValueTaskFinishedSkins();
+        var newStageSkins = CurvyMainGameController.Instance.skinPanel.StageSkins.GetValueTaskFinishedSkins();
 
         BallzBadgeNumber = newSkins.Length + newStageSkins.Length;
 
@@ -150,7 +150,7 @@ public class HomePanel : MonoBehaviour
     {
         // The banner is closed while the skin panel is open and shown again, with a refreshed
         // badge, when it closes.
-        MainGameController.Instance.skinPanel.ShowPanel(() =>
+        CurvyMainGameController.Instance.skinPanel.ShowPanel(() =>
             {
                 UpdateSkinBadge();
                 AdManagerExtensionAdMob.ShowAdmobBanner(AdManager.Instance, AdPosition.Bottom);
@@ -174,11 +174,11 @@ public class HomePanel : MonoBehaviour
 
             if (startedGames == 1 && GameInfo.LaunchTimes == 1)
             {
-                MainGameController.Instance.Play();
+                TipsPanel.GetPanel(tipsPanelPrefab, GetComponentInParent<Canvas>()).ShowPanel(CurvyMainGameController.Instance.Play);
             }
             else
             {
-                MainGameController.Instance.Play();
+                CurvyMainGameController.Instance.Play();
             }
         }
     }
