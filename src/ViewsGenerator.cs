@@ -106,7 +106,8 @@ public class ViewsGenerator : MonoBehaviour, ItemPool<GameObject>.IsItemAvailabl
             newView.transform.position = newViewPosition;
 
             // Offsets are rotated around the generator by its y angle, so the ranges follow the
-            // road direction.
+            // road direction; a reused piece first drops the turn of its last use.
+            newView.transform.eulerAngles = viewPrefab.prefab.transform.eulerAngles;
             newView.transform.RotateAround(transform.position, Vector3.up, transform.eulerAngles.y);
 
             lastViewPosition = newViewPosition;
