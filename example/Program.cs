@@ -45,8 +45,17 @@ public static class Program
     public static string Run(string[] words)
     {
         var main = CurvyMainGameController.Instance;
-        var panel = GameScene.Find<GameOverPanel>();
+        var home = GameScene.Find<HomePanel>();
+        var panel = main.gameOverPanel;
         var alert = GameScene.Canvas.GetComponentsInChildren<AlertPanel>().FirstOrDefault();
+        var skin = GameScene.Canvas.GetComponentsInChildren<SkinItem>().FirstOrDefault(s => words.Length > 1 && s.name == words[1]);
+        if ((words[0] == "start" || words[0] == "skins") && home == null
+            || "rank share rate replay".Contains(words[0]) && !panel.gameObject.activeSelf
+            || (words[0] == "confirm" || words[0] == "cancel") && alert == null
+            || (words[0] == "skin" && skin == null) || (words[0] == "close" && !main.skinPanel.gameObject.activeSelf))
+        {
+            return "not on screen now";
+        }
         switch (words[0])
         {
             case "wait":
@@ -62,8 +71,7 @@ public static class Program
                 Engine.Step();
                 break;
             case "hold":
-                var key = words.Length > 1 && words[1] == "d" ? KeyCode.D : KeyCode.A;
-                Input.heldKeys.Add(key);
+                Input.heldKeys.Add(words.Length > 1 && words[1] == "d" ? KeyCode.D : KeyCode.A);
                 Engine.Run(Seconds(words, 2, 0.5f));
                 Input.heldKeys.Clear();
                 break;
@@ -71,41 +79,22 @@ public static class Program
                 Drag(Seconds(words, 1, 100), Seconds(words, 2, 0.5f));
                 break;
             case "start":
-                var home = GameScene.Find<HomePanel>();
-                if (home == null)
-                {
-                    return "no home screen";
-                }
                 home.StartGame();
                 break;
             case "skins":
-                GameScene.Find<HomePanel>().OnClickSkinPanel();
+                home.OnClickSkinPanel();
                 break;
             case "skin":
-                var skin = GameScene.Canvas.GetComponentsInChildren<SkinItem>().FirstOrDefault(s => words.Length > 1 && s.name == words[1]);
-                if (skin == null)
-                {
-                    return "no such skin on screen";
-                }
                 skin.OnClick();
                 break;
             case "close":
                 main.skinPanel.ClosePanel();
                 break;
             case "confirm":
+                alert.OnConfirm();
+                break;
             case "cancel":
-                if (alert == null)
-                {
-                    return "no alert open";
-                }
-                if (words[0] == "confirm")
-                {
-                    alert.OnConfirm();
-                }
-                else
-                {
-                    alert.OnClose();
-                }
+                alert.OnClose();
                 break;
             case "rank":
                 panel.OnClickRank();
