@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 }
 
 namespace DentedPixel

@@ -73,10 +73,10 @@ namespace UnityEngine
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
     }
 
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     /// <summary>
-    /// Keeps the velocity that forces give it (mass 1); the stand-in does not move bodies.
+    /// Keeps the velocity that impulses give it (mass 1); the stand-in does not move bodies.
     /// </summary>
     public class Rigidbody : Component
     {
@@ -85,7 +85,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity = velocity + (mode == ForceMode.Impulse ? force : force * Time.deltaTime);
+            velocity = velocity + force;
         }
     }
 
@@ -144,9 +144,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(); }
     }
 
     public class TextAsset : Object

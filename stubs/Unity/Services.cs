@@ -7,9 +7,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, A, D, Space }
+    public enum KeyCode { A, D }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
