@@ -42,7 +42,8 @@ namespace FluffyUnderware.Curvy.Controllers
         void Update()
         {
             var points = Spline.ControlPoints;
-            var length = points.Select((p, i) => Vector3.Distance(p, points[(i + 1) % points.Length])).Sum();
+            var segments = points.Select((p, i) => Vector3.Distance(p, points[(i + 1) % points.Length])).ToArray();
+            var length = segments.Sum();
             if (length <= 0)
             {
                 return;
@@ -53,14 +54,13 @@ namespace FluffyUnderware.Curvy.Controllers
             {
                 var from = points[i];
                 var to = points[(i + 1) % points.Length];
-                var segment = Vector3.Distance(from, to);
-                if (left <= segment && segment > 0)
+                if (left <= segments[i] && segments[i] > 0)
                 {
-                    transform.position = Vector3.LerpUnclamped(from, to, left / segment);
+                    transform.position = Vector3.LerpUnclamped(from, to, left / segments[i]);
                     transform.eulerAngles = new Vector3(0, (float)(System.Math.Atan2(to.x - from.x, to.z - from.z) * 180 / System.Math.PI), 0);
                     return;
                 }
-                left -= segment;
+                left -= segments[i];
             }
         }
     }

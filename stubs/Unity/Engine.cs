@@ -50,11 +50,12 @@ namespace UnityEngine
         internal static string sceneToLoad;
 
         /// <summary>
-        /// Builds objects as a scene file or a copy does: every object's Awake waits until all
+        /// Builds objects as a scene file or a copy does: every new object's Awake waits until all
         /// fields are set, and objects registered as prefabs never wake.
         /// </summary>
         public static void Build(Action build)
         {
+            var firstNew = objects.Count;
             building++;
             try
             {
@@ -64,9 +65,9 @@ namespace UnityEngine
             {
                 building--;
             }
-            foreach (var go in objects.ToArray())
+            foreach (var go in objects.Skip(firstNew).ToArray())
             {
-                Refresh(go);
+                go.GetComponents<MonoBehaviour>().ToList().ForEach(Refresh);
             }
         }
 
@@ -296,10 +297,9 @@ namespace UnityEngine
         {
             var map = new Dictionary<Object, Object>();
             var source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            GameObject root = null;
             Build(() =>
             {
-                root = CopyTree(source, map);
+                var root = CopyTree(source, map);
                 root.name = source.name + "(Clone)";
                 root.transform.SetParent(parent, false);
             });
