@@ -37,12 +37,15 @@ public class AlertPanel : MonoBehaviour
 
     public void ShowAlert(GameObject itemPrefab, string title, string tips, string confirm, Action confirmCallback)
     {
+        // A close still running ends now, so it takes its own item and not this one.
+        panel.DOKill(true);
         item = Instantiate(itemPrefab, itemContainer);
         this.ShowAlert(title, tips, confirm, confirmCallback);
     }
 
     public void ShowAlert(Texture2D texture, Vector3 localScale, string title, string tips, string confirm, Action confirmCallback)
     {
+        panel.DOKill(true);
         item = new GameObject ("Image", typeof(Image));
         item.transform.SetParent (itemContainer);
         item.GetComponent<Image>().sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), 0.5f * Vector3.one);

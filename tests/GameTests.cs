@@ -332,6 +332,16 @@ public class GameTests
         Engine.Run(0.3f);
         Assert.False(alert.gameObject.activeSelf);
         Assert.Equal(1, confirmed);
+
+        var texture = new Texture2D(8, 8);
+        alert.ShowAlert(texture, Vector3.one, "Title", "Tips", "OK", () => alert.ShowAlert(texture, Vector3.one, "Next", "Tips", "OK", () => confirmed++));
+        alert.OnConfirm();
+        Engine.Run(0.3f);
+        Assert.True(alert.gameObject.activeSelf);
+        Assert.Equal(Vector3.zero, alert.transform.GetChild(0).localPosition);
+        Assert.Single(alert.GetComponentsInChildren<Image>());
+        alert.OnConfirm();
+        Assert.Equal(2, confirmed);
     }
 
     [Fact]

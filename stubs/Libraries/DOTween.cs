@@ -1,7 +1,8 @@
-// Stand-in for DOTween (DG.Tweening): the three tweens that the scripts start. They run with the
+// Stand-in for DOTween (DG.Tweening): the three tweens that the scripts start, and killing them. They run with the
 // engine's frames, linearly, and end on the exact value; onComplete runs at the end.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -11,6 +12,7 @@ namespace DG.Tweening
         public Action onComplete;
         internal float duration, elapsed;
         internal Action<float> apply;
+        internal object target;
     }
 
     public static class ShortcutExtensions
@@ -18,21 +20,29 @@ namespace DG.Tweening
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             var start = target.localPosition;
-            return TweenRunner.Start(duration, k => target.localPosition = Vector3.LerpUnclamped(start, endValue, k));
+            return TweenRunner.Start(target, duration, k => target.localPosition = Vector3.LerpUnclamped(start, endValue, k));
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             var start = target.localScale;
-            return TweenRunner.Start(duration, k => target.localScale = Vector3.LerpUnclamped(start, endValue, k));
+            return TweenRunner.Start(target, duration, k => target.localScale = Vector3.LerpUnclamped(start, endValue, k));
         }
 
         public static Tweener DOColor(this Material target, Color endValue, string property, float duration)
         {
             var start = target.GetColor(property);
-            return TweenRunner.Start(duration, k => target.SetColor(property, new Color(
+            return TweenRunner.Start(target, duration, k => target.SetColor(property, new Color(
                 Mathf.LerpUnclamped(start.r, endValue.r, k), Mathf.LerpUnclamped(start.g, endValue.g, k),
                 Mathf.LerpUnclamped(start.b, endValue.b, k), Mathf.LerpUnclamped(start.a, endValue.a, k))));
+        }
+
+        /// <summary>
+        /// Stops the target's tweens; with complete, each first jumps to its end and runs onComplete.
+        /// </summary>
+        public static int DOKill(this Component target, bool complete)
+        {
+            return TweenRunner.Kill(target, complete);
         }
     }
 
@@ -44,15 +54,30 @@ namespace DG.Tweening
         static TweenRunner instance;
         readonly List<Tweener> tweens = new List<Tweener>();
 
-        internal static Tweener Start(float duration, Action<float> apply)
+        internal static Tweener Start(object target, float duration, Action<float> apply)
         {
             if (instance == null)
             {
                 instance = new GameObject("[DOTween]").AddComponent<TweenRunner>();
             }
-            var tween = new Tweener { duration = duration, apply = apply };
+            var tween = new Tweener { target = target, duration = duration, apply = apply };
             instance.tweens.Add(tween);
             return tween;
+        }
+
+        internal static int Kill(object target, bool complete)
+        {
+            var killed = instance == null ? new Tweener[0] : instance.tweens.Where(t => t.target == target).ToArray();
+            foreach (var tween in killed)
+            {
+                instance.tweens.Remove(tween);
+                if (complete)
+                {
+                    tween.elapsed = tween.duration;
+                    instance.End(tween);
+                }
+            }
+            return killed.Length;
         }
 
         void Update()
@@ -60,15 +85,24 @@ namespace DG.Tweening
             foreach (var tween in tweens.ToArray())
             {
                 tween.elapsed += Time.deltaTime;
-                tween.apply(Mathf.Min(1, tween.elapsed / tween.duration));
                 if (tween.elapsed >= tween.duration)
                 {
                     tweens.Remove(tween);
-                    if (tween.onComplete != null)
-                    {
-                        tween.onComplete();
-                    }
+                    End(tween);
                 }
+                else
+                {
+                    tween.apply(tween.elapsed / tween.duration);
+                }
+            }
+        }
+
+        void End(Tweener tween)
+        {
+            tween.apply(1);
+            if (tween.onComplete != null)
+            {
+                tween.onComplete();
             }
         }
     }
