@@ -63,11 +63,11 @@ public class CurvyPointGenerator : MonoBehaviour
 
     void GenerateCircleRoadPath(Vector3 firstPoint, int points, float radius)
     {
-        // Points are spread evenly, e.g. 20 points gives -18 degrees each, starting from 180
-        // degrees.
+        // Points are spread evenly, e.g. 20 points gives -18 degrees each: the start point stands
+        // at 180 degrees and point n n steps on from it.
         var singleAngle = -360f / points;
-        Vector3 center = new Vector3(firstPoint.x + radius, 0, firstPoint.y);
-        var angle = 180f;
+        Vector3 center = new Vector3(firstPoint.x + radius, 0, firstPoint.z);
+        var angle = 180f + singleAngle * (CurvyPointCount - 1);
 
         // Starts at the current point count, so calling again only fills up to the target length.
         for (int id = CurvyPointCount; id < points; id++)

@@ -126,6 +126,15 @@ public class GameTests
         Assert.Equal(GameController.GameState.PrepareThings, GameController.Instance.State);
         Assert.Contains("banner: shown at Bottom", output.ToString());
         Assert.False(GameScene.Find<HomePanel>().ballzButton.activeSelf);
+
+        // A raised start point with a second point in place: the rest follow on around the circle.
+        GameScene.Load();
+        var spline = CurvyMainGameController.Instance.roadPath;
+        spline.GetComponentsInChildren<FluffyUnderware.Curvy.CurvySplineSegment>()[0].transform.localPosition = new Vector3(0, 4, 0);
+        spline.Add().transform.localPosition = new Vector3(100 - 100 * Mathf.Cos(18 * Mathf.Deg2Rad), 4, 100 * Mathf.Sin(18 * Mathf.Deg2Rad));
+        Engine.Run(1.5f);
+        points = spline.ControlPoints;
+        Assert.All(Enumerable.Range(1, 17), i => Assert.Equal(100 * Math.Sin((180 - 18 * i) * Math.PI / 180), points[i].z, 1));
     }
 
     [Fact]
