@@ -61,6 +61,11 @@ public class Playermovement : MonoBehaviour
 
     int switchModeTimer;
 
+    // A tap that came in a frame with no movement step, kept for the next step; and the frame
+    // whose input a step last read.
+    bool tapped;
+    int inputReadFrame;
+
     void Start()
     {
         rb = GetComponent<Rigidbody>();
@@ -111,6 +116,17 @@ public class Playermovement : MonoBehaviour
 
     void Update()
     {
+        // Key-downs and touch-begins last one frame, and a frame may have no FixedUpdate: what no
+        // step read is kept, a tap for the next step and a new touch as the drag's anchor.
+        if (ready && playerSplineSpeed > 0f && inputReadFrame != Time.frameCount)
+        {
+            tapped = tapped || Input.anyKeyDown || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
+            if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
+            {
+                touched = Input.GetTouch(0).position;
+            }
+        }
+
         if (updateType == UpdateType.Update && ready && playerSplineSpeed > 0f)
         {
             if (ready && playerSplineSpeed > 0f)
@@ -143,6 +159,7 @@ public class Playermovement : MonoBehaviour
 
     void MoveHorizontal()
     {
+        inputReadFrame = Time.frameCount;
         if (switchMode)
         {
             switchModeTimer ++;
@@ -150,7 +167,7 @@ public class Playermovement : MonoBehaviour
             // Switches are rate limited to one every switchIntervalFrame (10) update calls.
             if (switchModeTimer >= switchIntervalFrame)
             {
-                var shouldSwitch = Input.anyKeyDown || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
+                var shouldSwitch = tapped || Input.anyKeyDown || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
 
                 if (shouldSwitch)
                 {
@@ -163,6 +180,8 @@ public class Playermovement : MonoBehaviour
                     deltaXToSplineController = deltaXToSplineController > 0 ? -1 * switchModeDeltaX : switchModeDeltaX;
                 }
             }
+            // A kept tap is read by one step only, so taps within the interval are still dropped.
+            tapped = false;
         }
         else
         {

@@ -46,7 +46,6 @@ namespace UnityEngine
         static readonly List<GameObject> toDestroy = new List<GameObject>();
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         static int building;
-        static int frameCount;
         internal static string sceneToLoad;
 
         /// <summary>
@@ -114,7 +113,7 @@ namespace UnityEngine
 
         public static void Step()
         {
-            frameCount++;
+            Time.frameCount++;
             Time.time += Time.deltaTime;
             foreach (var b in Behaviours().Where(b => b.live && !b.started).ToArray())
             {
@@ -230,7 +229,7 @@ namespace UnityEngine
                 return false;
             }
             var wait = routine.steps.Current as WaitForSeconds;
-            routine.frame = frameCount;
+            routine.frame = Time.frameCount;
             routine.wakeTime = Time.time + (wait == null ? 0 : wait.seconds);
             routine.endOfFrame = routine.steps.Current is WaitForEndOfFrame;
             return true;
@@ -243,7 +242,7 @@ namespace UnityEngine
         {
             foreach (var routine in routines.ToArray())
             {
-                var due = routine.endOfFrame ? endOfFrame : !endOfFrame && routine.frame < frameCount && routine.wakeTime <= Time.time + 0.0001f;
+                var due = routine.endOfFrame ? endOfFrame : !endOfFrame && routine.frame < Time.frameCount && routine.wakeTime <= Time.time + 0.0001f;
                 if (routine.owner.destroyed || !routine.owner.gameObject.activeInHierarchy || due && !Advance(routine))
                 {
                     routines.Remove(routine);

@@ -36,6 +36,7 @@ namespace UnityEngine
     {
         public static readonly float deltaTime = 0.02f;
         public static float time { get; internal set; }
+        public static int frameCount { get; internal set; }
     }
 
     public static class Screen
