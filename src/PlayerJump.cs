@@ -16,7 +16,8 @@ public class PlayerJump : MonoBehaviour
 
     void OnCollisionEnter(Collision other)
     {
-        if (other.collider.CompareTag("Jumper"))
+        // Collision messages reach disabled scripts too, so enabled is checked here.
+        if (enabled && other.collider.CompareTag("Jumper"))
         {
             rb.AddForce(Vector3.up * jumpForce, ForceMode.Impulse);
         }
