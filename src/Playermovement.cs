@@ -120,8 +120,9 @@ public class Playermovement : MonoBehaviour
         // step read is kept, a tap for the next step and a new touch as the drag's anchor.
         if (ready && playerSplineSpeed > 0f && inputReadFrame != Time.frameCount)
         {
-            tapped = tapped || Input.anyKeyDown || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
-            if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
+            var touchBegan = Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
+            tapped = tapped || Input.anyKeyDown || touchBegan;
+            if (touchBegan)
             {
                 touched = Input.GetTouch(0).position;
             }

@@ -40,9 +40,9 @@ namespace DG.Tweening
         /// <summary>
         /// Stops the target's tweens; with complete, each first jumps to its end and runs onComplete.
         /// </summary>
-        public static int DOKill(this Component target, bool complete)
+        public static void DOKill(this Component target, bool complete)
         {
-            return TweenRunner.Kill(target, complete);
+            TweenRunner.Kill(target, complete);
         }
     }
 
@@ -65,7 +65,7 @@ namespace DG.Tweening
             return tween;
         }
 
-        internal static int Kill(object target, bool complete)
+        internal static void Kill(object target, bool complete)
         {
             var killed = instance == null ? new Tweener[0] : instance.tweens.Where(t => t.target == target).ToArray();
             foreach (var tween in killed)
@@ -73,11 +73,9 @@ namespace DG.Tweening
                 instance.tweens.Remove(tween);
                 if (complete)
                 {
-                    tween.elapsed = tween.duration;
                     instance.End(tween);
                 }
             }
-            return killed.Length;
         }
 
         void Update()
