@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Selecting a ball skin rebuilds the player with that skin's prefab.
 /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using FluffyUnderware.Curvy;
 using FluffyUnderware.Curvy.Controllers;
-using UnityStandardAssets.ImageEffects;
 
 public class CurvyMainGameController : MonoBehaviour
 {

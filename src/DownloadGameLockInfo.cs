@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Store and link fields for an unlock tied to another app.
 /// </summary>

@@ -1,12 +1,6 @@
-using DentedPixel;
-using DG.Tweening;
-using Firebase.Analytics;
 using GoogleMobileAds.Api;
 using UnityEngine;
-using UnityEngine.Advertisements;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityStandardAssets.CinematicEffects;
 
 /// <summary>
 /// Home screen controller: wires the skin badge, the start flow and the bottom banner, and destroys

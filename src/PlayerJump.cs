@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Gives an upward impulse of jumpForce on each collision with a Jumper-tagged object.

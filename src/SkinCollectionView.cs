@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Collection view specialised for skin items.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Selecting a stage skin lays the road with that stage's material.
 /// </summary>

@@ -12,36 +12,6 @@ namespace GoogleMobileAds.Api
     public enum AdPosition { Bottom }
 }
 
-namespace DentedPixel
-{
-    /// <summary>
-    /// A tweening package that the scripts only name.
-    /// </summary>
-    internal static class LeanTween
-    {
-    }
-}
-
-namespace Firebase.Analytics
-{
-    /// <summary>
-    /// The scripts only name this namespace; AnalyticsHelper logs the events.
-    /// </summary>
-    internal static class FirebaseAnalytics
-    {
-    }
-}
-
-namespace UnityEngine.Advertisements
-{
-    /// <summary>
-    /// The scripts only name this namespace; AdManager stands for the ads.
-    /// </summary>
-    internal static class Advertisement
-    {
-    }
-}
-
 public class InsertTypeAdHub
 {
     public event Action<InsertTypeAdHub, object> onInsertTypeAdShown;

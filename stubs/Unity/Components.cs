@@ -1,7 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.UI, UnityEngine.EventSystems): the
-// assets and built-in components that the scripts call. Nothing is drawn or heard; the audio,
-// texture and UI parts keep only the state that the scripts set and read.
-using System;
+// Stand-in for the Unity engine (UnityEngine, UnityEngine.UI): the assets and built-in components
+// that the scripts call. Nothing is drawn or heard; the audio, texture and UI parts keep only the
+// state that the scripts set and read.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -172,15 +171,5 @@ namespace UnityEngine.UI
     public class Image : Component
     {
         public Sprite sprite;
-    }
-}
-
-namespace UnityEngine.EventSystems
-{
-    /// <summary>
-    /// Unity's UI input; the scripts only name the namespace.
-    /// </summary>
-    internal static class EventSystem
-    {
     }
 }
