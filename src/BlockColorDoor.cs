@@ -9,7 +9,7 @@ public class BlockColorDoor : MonoBehaviour
     public bool isMainPlayerColor;
     public string colorName = "_TintColor";
     public float disappearTime = 0.2f;
-    Renderer rb;
+    Renderer doorRenderer;
 
     private Color originColor;
     private Vector3 originScale;
@@ -17,7 +17,7 @@ public class BlockColorDoor : MonoBehaviour
 
     void Awake()
     {
-        rb = GetComponent<Renderer>();
+        doorRenderer = GetComponent<Renderer>();
         originScale = transform.localScale;
         bubbleAudio = GetComponent<AudioSource>();
     }
@@ -35,7 +35,7 @@ public class BlockColorDoor : MonoBehaviour
         
         transform.localScale = originScale;
 
-        rb.material.SetColor(colorName, originColor);
+        doorRenderer.material.SetColor(colorName, originColor);
     }
 
     void OnTriggerEnter(Collider other)
@@ -67,7 +67,7 @@ public class BlockColorDoor : MonoBehaviour
                 }
 				 
                 // Fades the tint to zero alpha while scaling to double size over disappearTime.
-                rb.material.DOColor(col, colorName, disappearTime);
+                doorRenderer.material.DOColor(col, colorName, disappearTime);
             }
             else
             {

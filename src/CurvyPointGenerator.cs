@@ -25,7 +25,7 @@ public class CurvyPointGenerator : MonoBehaviour
     [SerializeField]
     private Renderer roadMeshRenderer;
     
-    private float gencptimer;
+    private float generatePointTimer;
     
     private int CurvyPointCount { get { return CurvySpline.ControlPointCount; } }
 

@@ -2,21 +2,21 @@ using UnityEngine;
 
 public class FadeInFog : MonoBehaviour {
 
-	UnityStandardAssets.ImageEffects.GlobalFog gf;
+	UnityStandardAssets.ImageEffects.GlobalFog globalFog;
 	public float initFogHight;
 	public float targetFogHight;
 
 	public float duration;
 
 	void Awake () {
-		gf = GetComponent<UnityStandardAssets.ImageEffects.GlobalFog> ();
+		globalFog = GetComponent<UnityStandardAssets.ImageEffects.GlobalFog> ();
 		Reset ();
 	}
 
 	void Update () {
-		if(gf.height != targetFogHight)
+		if(globalFog.height != targetFogHight)
 		{
-			gf.height = Mathf.Lerp(gf.height , targetFogHight , Time.deltaTime / duration);
+			globalFog.height = Mathf.Lerp(globalFog.height , targetFogHight , Time.deltaTime / duration);
 		}
 		else
 		{
@@ -26,7 +26,7 @@ public class FadeInFog : MonoBehaviour {
 
 	public void Reset()
 	{
-		gf.height = initFogHight;
+		globalFog.height = initFogHight;
 		this.enabled = false;
 	}
 

@@ -18,7 +18,7 @@ public class ViewsGenerator : MonoBehaviour, ItemPool<GameObject>.IsItemAvailabl
     private float recycleDistance = 240;
 
     float generateViewTimer = 0;
-    float nextGenerateTimeInvertal = 1;
+    float nextGenerateTimeInterval = 1;
 
     void Awake()
     {
@@ -54,7 +54,7 @@ public class ViewsGenerator : MonoBehaviour, ItemPool<GameObject>.IsItemAvailabl
     {
         generateViewTimer += Time.deltaTime;
 
-        if (generateViewTimer >= nextGenerateTimeInvertal)
+        if (generateViewTimer >= nextGenerateTimeInterval)
         {
             var index = this.RandomRange(0, viewsPrefabs.Length);
             var viewPrefab = viewsPrefabs[index];
@@ -72,7 +72,7 @@ public class ViewsGenerator : MonoBehaviour, ItemPool<GameObject>.IsItemAvailabl
             }
 
             generateViewTimer = 0;
-            nextGenerateTimeInvertal = this.RandomRange(viewPrefab.generateTimeInterval.start, viewPrefab.generateTimeInterval.end);
+            nextGenerateTimeInterval = this.RandomRange(viewPrefab.generateTimeInterval.start, viewPrefab.generateTimeInterval.end);
             
             var newView = viewsPool.GetAvailableItem(index);
 
