@@ -40,9 +40,7 @@ public class BinaryPlayer : PlayerBase
 
     public void RefreshPlayer()
     {
-        var mat = isMainPlayer ? mainPlayerMat : subPlayerMat;
-
-        playerRenderer.material = mat;
+        playerRenderer.material = isMainPlayer ? mainPlayerMat : subPlayerMat;
     }
 
     void OnSpawn()

@@ -44,16 +44,14 @@ public class HomePanel : MonoBehaviour
         get { return PlayerSettingRW.GetPlayerIntValue("HomeBallzBadge"); }
         set
         {
-            var badgeNumber = value;
-
-            PlayerSettingRW.SetPlayerValue("HomeBallzBadge", badgeNumber);
+            PlayerSettingRW.SetPlayerValue("HomeBallzBadge", value);
 
             var badge = ballzButton.transform.Find("Badge");
 
-            if (badgeNumber > 0)
+            if (value > 0)
             {
                 badge.gameObject.SetActive(true);
-                badge.Find("Text").GetComponent<Text>().text = badgeNumber.ToString();
+                badge.Find("Text").GetComponent<Text>().text = value.ToString();
             }
             else
             {

@@ -40,8 +40,6 @@ public class TipsPanel : MonoBehaviour
     /// </summary>
     public static TipsPanel GetPanel(GameObject tipsPanelPrefab, Canvas canvas)
     {
-        var tipsPanel = Instantiate(tipsPanelPrefab, canvas.transform).GetComponent<TipsPanel>();
-		
-        return tipsPanel;
+        return Instantiate(tipsPanelPrefab, canvas.transform).GetComponent<TipsPanel>();
     }
 }
