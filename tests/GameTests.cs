@@ -88,7 +88,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job01_LaunchIsCountedFirstTurnsAudioOnSixthAsksRatingAdMutesMusic()
+    public void LaunchIsCountedFirstTurnsAudioOnSixthAsksRatingAdMutesMusic()
     {
         Assert.Equal(1, GameInfo.LaunchTimes);
         Assert.True(AudioManager.IsSoundOn && AudioManager.IsMusicOn);
@@ -110,7 +110,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job02_HomeScreenClosesTheRoadPlacesBallsFadesFogAndRunsSpawnersAhead()
+    public void HomeScreenClosesTheRoadPlacesBallsFadesFogAndRunsSpawnersAhead()
     {
         var points = main.roadPath.ControlPoints;
         Assert.Equal(20, points.Length);
@@ -138,7 +138,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job03_FirstGameShowsTipsUntilAKeyThenPlays()
+    public void FirstGameShowsTipsUntilAKeyThenPlays()
     {
         Command("start");
         Engine.Run(1);
@@ -154,7 +154,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job04_KeySwapsLanesAtMostOnceInTenStepsAndSpeedsUpToTheMaximum()
+    public void KeySwapsLanesAtMostOnceInTenStepsAndSpeedsUpToTheMaximum()
     {
         Play();
         var movement = Ball(true).GetComponent<Playermovement>();
@@ -174,7 +174,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job05_SteeredBallFollowsKeysAndDragWithinItsLimit()
+    public void SteeredBallFollowsKeysAndDragWithinItsLimit()
     {
         CurvyMainGameController.CachedPlayerName = "BallSteer";
         Launch();
@@ -189,7 +189,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job06_OwnColourGateScoresOncePopsAndOtherColourEndsTheGame()
+    public void OwnColourGateScoresOncePopsAndOtherColourEndsTheGame()
     {
         Play();
         var gates = PieceAtBalls(0);
@@ -214,7 +214,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job07_SpawnersPlacePiecesApartAndReuseThoseLeftBehind()
+    public void SpawnersPlacePiecesApartAndReuseThoseLeftBehind()
     {
         Play();
         GameController.Instance.SetGameState(GameController.GameState.PrepareThings);
@@ -232,7 +232,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job08_GameOverStopsBallsKeepsRecordsShowsPanelAndReports()
+    public void GameOverStopsBallsKeepsRecordsShowsPanelAndReports()
     {
         Play();
         main.gameHUD.AddScore(5);
@@ -252,7 +252,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job09_RankShareRateAndReplay()
+    public void RankShareRateAndReplay()
     {
         Play();
         EndGame(7);
@@ -278,7 +278,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_StarsUpdateTheMoneyLabelsAndTheHudCountsThem()
+    public void StarsUpdateTheMoneyLabelsAndTheHudCountsThem()
     {
         Play();
         main.gameHUD.AddMoney(3);
@@ -292,7 +292,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_SkinsPanelRebuildsBallsChangesRoadAndUnlocksForStars()
+    public void SkinsPanelRebuildsBallsChangesRoadAndUnlocksForStars()
     {
         PlayerWarehouse.PlayerMoney = 50;
         Launch();
@@ -322,7 +322,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_AlertShowsItemAndTextsConfirmRunsCallbackCloseDoesNot()
+    public void AlertShowsItemAndTextsConfirmRunsCallbackCloseDoesNot()
     {
         var alert = main.alertPanel;
         var confirmed = 0;
@@ -354,7 +354,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_GodModeUnlocksAllSkinsAddsStarsAndSharesTheApp()
+    public void GodModeUnlocksAllSkinsAddsStarsAndSharesTheApp()
     {
         Command("skins");
         var god = new GameObject("GodModePanel", typeof(GodModePanel)).GetComponent<GodModePanel>();
@@ -367,7 +367,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_ValuesLastFromOneRunToTheNext()
+    public void ValuesLastFromOneRunToTheNext()
     {
         Command("skins");
         main.skinPanel.ballsContent.Find("BallPurple").GetComponent<GameSkinItemBase>().SkinLockState = GameSkinItemBase.LockState.Unlocked;
