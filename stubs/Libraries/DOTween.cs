@@ -1,5 +1,6 @@
-// Stand-in for DOTween (DG.Tweening): the three tweens that the scripts start, and killing them. They run with the
-// engine's frames, linearly, and end on the exact value; onComplete runs at the end.
+// Stand-in for DOTween (DG.Tweening): the three tweens that the scripts start, and killing them.
+// They run with the engine's frames, linearly, and end on the exact value; onComplete runs at the
+// end.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,8 +68,11 @@ namespace DG.Tweening
 
         internal static void Kill(object target, bool complete)
         {
-            var killed = instance == null ? new Tweener[0] : instance.tweens.Where(t => t.target == target).ToArray();
-            foreach (var tween in killed)
+            if (instance == null)
+            {
+                return;
+            }
+            foreach (var tween in instance.tweens.Where(t => t.target == target).ToArray())
             {
                 instance.tweens.Remove(tween);
                 if (complete)
